@@ -145,24 +145,21 @@ namespace ParityReport
             dr[0] = 1;
             dr[1] = "比例(%)";
             var dr_total = 0m;
-            // The column comes from the list position i, not from the parity in reportName, so
-            // item i lands in column i + 2. Shares line up with the headers only when the list
-            // holds parities 0, 1, 2 and so on in order without gaps. Entries above 10 are skipped
-            // and appear only through the "-1" aggregate.
+            // The column comes from the parity in reportName, so parity p lands in column p + 2.
+            // Entries above 10 are skipped and appear only through the "-1" aggregate.
             for (var i = 0; i < _R_Channels.Count; i++)
             {
                 if (int.Parse(_R_Channels[i].reportName) == -1)
                 {
                     // Share in percent, rounded to two places. In the example, 3 / 8 * 100 = 37.50
-                    // and the aggregate gives 1 / 8 * 100 = 12.50. A zero total makes the decimal
-                    // division throw DivideByZeroException.
-                    dr[13] = decimal.Round(_R_Channels[i].reportResult.Value / total * 100, 2);
+                    // and the aggregate gives 1 / 8 * 100 = 12.50. A zero total gives shares of 0.
+                    dr[13] = total == 0 ? 0 : decimal.Round(_R_Channels[i].reportResult.Value / total * 100, 2);
                 }
                 else
                 {
                     if (int.Parse(_R_Channels[i].reportName) <= 10)
                     {
-                        dr[i + 2] = decimal.Round(_R_Channels[i].reportResult.Value / total * 100, 2);
+                        dr[int.Parse(_R_Channels[i].reportName) + 2] = total == 0 ? 0 : decimal.Round(_R_Channels[i].reportResult.Value / total * 100, 2);
                     }
                 }
             }
@@ -202,8 +199,7 @@ namespace ParityReport
             dr = dt.NewRow();
             dr[0] = 3;
             dr[1] = "数量";
-            // Same position-based placement as row 0 but with raw counts; the total column gets
-            // total.
+            // Same placement by parity as row 0 but with raw counts; the total column gets total.
             for (var i = 0; i < _R_Channels.Count; i++)
             {
                 if (int.Parse(_R_Channels[i].reportName) == -1)
@@ -214,7 +210,7 @@ namespace ParityReport
                 {
                     if (int.Parse(_R_Channels[i].reportName) <= 10)
                     {
-                        dr[i + 2] = _R_Channels[i].reportResult;
+                        dr[int.Parse(_R_Channels[i].reportName) + 2] = _R_Channels[i].reportResult;
                     }
                 }
             }
