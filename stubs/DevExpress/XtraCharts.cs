@@ -117,6 +117,7 @@ namespace DevExpress.XtraCharts
             var arguments = series.SelectMany(s => s.Points).Select(p => p.Argument).Distinct().ToList();
             var slot = arguments.Count == 0 ? 0 : plot.Width / (float)arguments.Count;
             var legendX = plot.Right - 80f * series.Length;
+            var barWidth = slot * 0.8f / series.Length;
             for (var j = 0; j < series.Length; j++)
             {
                 using (var brush = new SolidBrush(Palette[j % Palette.Length]))
@@ -126,7 +127,6 @@ namespace DevExpress.XtraCharts
                     foreach (var point in series[j].Points)
                     {
                         var i = arguments.IndexOf(point.Argument);
-                        var barWidth = slot * 0.8f / series.Length;
                         var height = (float)(point.Values[0] / max * plot.Height);
                         g.FillRectangle(brush, plot.Left + slot * i + slot * 0.1f + barWidth * j, plot.Bottom - height, barWidth, height);
                     }
