@@ -157,9 +157,7 @@ namespace ParityReport.Tests
                 grid.EditingControl.Text = edit.Item2;
                 grid.NotifyCurrentCellDirty(true);
             }
-            var save = (Button)_report.Controls.Find("simpleButton4", true)[0];
-            save.Focus();
-            save.PerformClick();
+            Press("simpleButton4");
             WaitFor(() => grid.DataSource != before && grid.Rows.Count == 3);
 
             Assert.Contains(_closed, text => text.Contains("12"));
@@ -181,7 +179,7 @@ namespace ParityReport.Tests
                 ((Button)dialog.AcceptButton).PerformClick();
             };
 
-            Export();
+            Press("simpleButton1");
 
             Assert.True(File.Exists(path));
             using (var file = File.OpenRead(path))
@@ -202,15 +200,18 @@ namespace ParityReport.Tests
             Show(1);
             answer = dialog => ((Button)dialog.CancelButton).PerformClick();
 
-            Export();
+            Press("simpleButton1");
 
             Assert.NotEmpty(_closed);
             Assert.Equal(new[] { Path.Combine(_folder, "sows.csv") }, Directory.GetFiles(_folder));
         }
 
-        private void Export()
+        /// <summary>Presses a button of the screen as a user does: it takes the focus, then is clicked.</summary>
+        private void Press(string button)
         {
-            ((Button)_report.Controls.Find("simpleButton1", true)[0]).PerformClick();
+            var control = (Button)_report.Controls.Find(button, true)[0];
+            control.Focus();
+            control.PerformClick();
         }
 
         private static IEnumerable<Control> All(Control parent)
