@@ -80,8 +80,9 @@ namespace ParityReport
         #region 加载数据
         private void _Async_running_Report()
         {
-            // A new client is created per load, and save uses whichever client the last load
-            // created.
+            // A new client is created per load, after the previous load's client is released;
+            // save uses whichever client the last load created.
+            if (_SReportClient != null) _SReportClient.Abort();
             _SReportClient = new SReportClient();
             try
             {
