@@ -101,10 +101,10 @@ namespace ParityReport
             series2 = new Series("标准", ViewType.Bar);
             // Aggregate entry for parities above 10, tagged with reportName "-1" so the table
             // loops below send it to the 10胎以上 column; reportTime carries the department id.
-            var item2 = new R_Channels();
-            item2.reportName = "-1";
-            item2.reportTime = DeptID;
-            item2.reportResult = 0;
+            var above10 = new R_Channels();
+            above10.reportName = "-1";
+            above10.reportTime = DeptID;
+            above10.reportResult = 0;
 
             // total sums every parity, including those above 10. Example: counts 3, 4 and 1 for
             // parities 0, 1 and 12 give a total of 8 and an aggregate of 1. A null reportResult
@@ -115,13 +115,13 @@ namespace ParityReport
                 // int.Parse throws on a reportName that is not an integer.
                 if (int.Parse(item.reportName) > 10)
                 {
-                    item2.reportResult = item2.reportResult + item.reportResult;
+                    above10.reportResult = above10.reportResult + item.reportResult;
                 }
                 total += item.reportResult.Value;
             }
             // The aggregate is added after the loop, so its count does not enter total a second
             // time.
-            _R_Channels.Add(item2);
+            _R_Channels.Add(above10);
             //窗体gridControl1赋值
             dt = new DataTable();
             // Columns are added without a type, so they hold strings. Indexes 2 to 12 are parities
