@@ -469,8 +469,7 @@ namespace ParityReport
             {
                 // The service's reply text is shown as it is; if the call throws, the exception
                 // message is shown instead.
-                var str = _SReportClient.SaveParitesIndex(_ListInsert.ToArray());
-                XtraMessageBox.Show(str);
+                XtraMessageBox.Show(_SReportClient.SaveParitesIndex(_ListInsert.ToArray()));
             }
             catch (Exception ex)
             {
